@@ -11,6 +11,7 @@ public class LootCrateScript : MonoBehaviour {
 	public float crateOpenTime = 2f;
     public bool isBeingOpened;
     private bool playerTouching;
+    private int playersTouching;
 
     private PlayerController playerController;
     private PlayerController playerController2;
@@ -87,17 +88,18 @@ public class LootCrateScript : MonoBehaviour {
     void OnTriggerEnter2D(Collider2D other) {
         if (other.gameObject.CompareTag("Player")) {
             playerTouching = true;
+            playersTouching++;
             transform.Find("pressFire").gameObject.GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255, 255); // white
         }
     }
     /// <summary>
-    /// Any Player-tagged collider leaving clears playerTouching, even if another player is still
-    /// inside.
+    /// Only the last Player-tagged collider leaving clears playerTouching.
     /// </summary>
     void OnTriggerExit2D(Collider2D other) {
-        if (other.gameObject.CompareTag("Player")) {
+        if (other.gameObject.CompareTag("Player") && --playersTouching == 0) {
             transform.Find("pressFire").gameObject.GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255, 0);
             playerTouching = false;
+            isBeingOpened = false;
             if (debugAllLocal && debugLootcrateLocal) {
                 Debug.Log("Crate NOT opened - player left crate");
             }

@@ -9,7 +9,7 @@ namespace UnityEngine;
 public class GameObject {
     internal static List<GameObject> all = new();
     internal List<Component> components = new();
-    public string name, tag = "Untagged";
+    public string name, tag;
     public bool activeSelf { get; private set; } = true;
     public Transform transform;
     public GameObject(string name) { this.name = name; all.Add(this); transform = AddComponent<Transform>(); }
@@ -28,9 +28,8 @@ public class Component {
 
 public class Transform : Component {
     internal List<Transform> children = new();
-    Transform parent;
     public Transform Find(string name) => children.FirstOrDefault(c => c.gameObject.name == name);
-    public void SetParent(Transform parent) { this.parent?.children.Remove(this); this.parent = parent; parent?.children.Add(this); }
+    public void SetParent(Transform parent) => parent.children.Add(this);
 }
 
 public class MonoBehaviour : Component {

@@ -32,7 +32,7 @@ public class LootCrateTests {
 
     [Fact]
     public void SecondPlayerOpensTheCrate() {
-        Assert.Contains("wait 2.5: prompt=0 state=0 active=False opened=1", Run("enter P2\npress Fire2\nwait 2.5\n", "twoPlayer"));
+        Assert.Contains("wait 1.5: prompt=0 state=0 active=False opened=1", Run("enter P1\nenter P2\npress Fire2\nwait 1\nexit P1\nwait 1.5\n", "twoPlayer"));
     }
 
     [Fact]
